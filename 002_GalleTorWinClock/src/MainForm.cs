@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using GalleTor.Core;
 using GalleTor.HookEx;
-using UICultureChanger;
 
 #endregion
 

@@ -367,7 +367,7 @@ namespace GalleTor.WinClock
 		private void SetupUIStatus()
 		{
 			// load skin
-			LoadImage( Path.Combine(MainForm.AppPath,"images"));
+			LoadImage( Path.Combine(MainForm.AppPath,"Images"));
 			
 			chkBoxShowDate.Checked = clockOpt.ShowDate;
 			chkBoxShowAmPm.Checked = clockOpt.ShowAmPm;

@@ -1,0 +1,70 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GalleTor.Core
+{
+    /// <summary>
+    /// Message boxes and balloons shown to the user. Texts come from the string resources.
+    /// </summary>
+    public static class MessageService
+    {
+        private static string Title
+        {
+            get { return ResourceService.GetString("Global.MessageBoxTitle"); }
+        }
+
+        public static void ShowWinClockAlreadyRunningMessage()
+        {
+            MessageBox.Show(ResourceService.GetString("GalleTor.Core.MessageService.AlreadyRunning"), Title,
+                            MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        public static void ShowAboutDialog()
+        {
+            MessageBox.Show(ResourceService.GetString("GalleTor.Core.MessageService.About"), Title,
+                            MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Slides in the month calendar with today's lunar date at the bottom right of the screen.
+        /// </summary>
+        public static void ShowCalendarDialog()
+        {
+            BalloonManager balloonManager = new BalloonManager(new CalendarPanel());
+            balloonManager.ShowBalloon();
+        }
+
+        /// <summary>
+        /// Slides in the reminder's title and text; the balloon closes itself after 5 seconds.
+        /// </summary>
+        public static void ShowRemindMessage(RemindData data)
+        {
+            AutoClosePanel panel = new AutoClosePanel();
+            panel.Size = new Size(240, 100);
+            Label label = new Label();
+            label.Dock = DockStyle.Fill;
+            label.BackColor = Color.Transparent;
+            label.TextAlign = ContentAlignment.MiddleCenter;
+            label.Text = data.remindTitle + Environment.NewLine + Environment.NewLine + data.remindText;
+            panel.Controls.Add(label);
+
+            BalloonManager balloonManager = new BalloonManager(panel);
+            balloonManager.ShowBalloon();
+        }
+
+        /// <summary>
+        /// Asks whether to shut down. Yes ends the program as Exit does, so the settings are saved,
+        /// and Program then shuts Windows down.
+        /// </summary>
+        public static void ShowShutdownMessage()
+        {
+            if (MessageBox.Show(ResourceService.GetString("GalleTor.Core.MessageService.Shutdown"), Title,
+                                MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            {
+                PInvokeService.ShouldExitWindows = true;
+                Application.Exit();
+            }
+        }
+    }
+}

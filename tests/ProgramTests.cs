@@ -41,7 +41,7 @@ namespace GalleTor.Tests
         [Fact]
         public void SettingsSurviveCloseAndNewStart()
         {
-            File.Delete(TestUI.SettingsFile);
+            TestUI.FreshSettings();
             RunProgram(form =>
             {
                 Assert.Equal(new Size(128, 128), form.ClientSize);

@@ -27,10 +27,11 @@ namespace GalleTor.Tests
             new RemindOperate().Localize();
         }
 
-        /// <summary>A MainForm shown as Program shows it, with fresh options.</summary>
+        /// <summary>A MainForm shown as Program shows it, with fresh options and settings.</summary>
         public static MainForm ShowMainForm(ClockOption option = null)
         {
             English();
+            FreshSettings();
             MainForm form = new MainForm(option ?? new ClockOption());
             form.Show();
             Pump();
@@ -142,6 +143,16 @@ namespace GalleTor.Tests
         public static ToolStripMenuItem MenuItem(MainForm form, string name)
         {
             return Field<ToolStripMenuItem>(form, name);
+        }
+
+        /// <summary>No settings file, and the settings of earlier tests forgotten, as in a new process.</summary>
+        public static void FreshSettings(bool keepFile = false)
+        {
+            if (!keepFile)
+            {
+                File.Delete(SettingsFile);
+            }
+            typeof(PropertyService).GetField("properties", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Properties());
         }
 
         public static string SettingsFile

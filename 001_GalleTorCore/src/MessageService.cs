@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace GalleTor.Core
@@ -54,8 +55,8 @@ namespace GalleTor.Core
         }
 
         /// <summary>
-        /// Asks whether to shut down. Yes ends the program as Exit does, so the settings are saved,
-        /// and Program then shuts Windows down.
+        /// Asks whether to shut down. Yes closes the open windows, the clock's last, as Exit closes
+        /// it: its settings are saved, the program ends, and Program then shuts Windows down.
         /// </summary>
         public static void ShowShutdownMessage()
         {
@@ -63,7 +64,10 @@ namespace GalleTor.Core
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 PInvokeService.ShouldExitWindows = true;
-                Application.Exit();
+                foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                {
+                    form.Close();
+                }
             }
         }
     }

@@ -448,7 +448,7 @@ namespace GalleTor.WinClock
 			// every other one. Unchecking the last day is allowed, and CheckRemindEvent catches
 			// that case.
 			if(chkListWeek.CheckedIndices.Count > 0 && e.NewValue == CheckState.Checked) {
-				foreach (int indexChecked in chkListWeek.CheckedIndices)
+				foreach (int indexChecked in new System.Collections.ArrayList(chkListWeek.CheckedIndices))
 				{
 					if(e.Index != indexChecked) {
 						chkListWeek.SetItemCheckState(indexChecked, CheckState.Unchecked);

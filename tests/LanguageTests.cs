@@ -1,0 +1,76 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Resources;
+using System.Windows.Forms;
+using GalleTor.Core;
+using GalleTor.WinClock;
+using Xunit;
+
+namespace GalleTor.Tests
+{
+    public class LanguageTests
+    {
+        [Fact]
+        public void ChineseEntryTranslatesMenusDaysAndLaterDialogs()
+        {
+            MainForm form = TestUI.ShowMainForm();
+            ToolStripItemCollection entries = TestUI.MenuItem(form, "menuItemLanguage").DropDownItems;
+            ToolStripMenuItem english = entries.Cast<ToolStripMenuItem>().Single(i => i.Text == "&English");
+            ToolStripMenuItem chinese = entries.Cast<ToolStripMenuItem>().Single(i => i.Text == "简体中文(&C)");
+            try
+            {
+                chinese.PerformClick();
+                Assert.Equal("选项(&O)...", TestUI.MenuItem(form, "menuItemOption").Text);
+                Assert.Equal("记事本(&N)", TestUI.MenuItem(form, "menuItemNotePad").Text);
+                Assert.True(chinese.Checked);
+                Assert.False(english.Checked);
+                Assert.Equal("简体中文(&C)", chinese.Text);
+                Assert.Equal("星期一", RemindOperate.Days[DayOfWeek.Monday]);
+                Assert.Equal("zh-CHS", form.ClockOption.CreateMemento().Get("Language", ""));
+                using (RemindListForm list = new RemindListForm(form.RemindOperate))
+                {
+                    Assert.Equal("提醒", list.Text);
+                }
+
+                english.PerformClick();
+                Assert.Equal("&Options...", TestUI.MenuItem(form, "menuItemOption").Text);
+                Assert.True(english.Checked);
+                Assert.False(chinese.Checked);
+                Assert.Equal("Monday", RemindOperate.Days[DayOfWeek.Monday]);
+                Assert.Equal("en-US", form.ClockOption.Language);
+            }
+            finally
+            {
+                form.Close();
+                TestUI.English();
+            }
+        }
+
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("zh-CHS")]
+        public void EveryStringTheCodeAsksForExistsAndWeekdaysMatchTheReminderDialog(string name)
+        {
+            CultureInfo culture = new CultureInfo(name);
+            ResourceManager strings = new ResourceManager("GalleTor.Core.StringResources", typeof(ResourceService).Assembly);
+            ResourceSet own = strings.GetResourceSet(culture.Name == "en-US" ? CultureInfo.InvariantCulture : culture, true, false);
+            string[] keys =
+            {
+                "Global.MessageBoxTitle", "GalleTor.WinClock.MainForm.LackComponent", "GalleTor.Core.CalendarPanel.ToolTipTitle",
+                "GalleTor.WinClock.MinimizeElement.Minimize", "GalleTor.WinClock.MinimizeElement.Restore",
+                "GalleTor.WinClock.RemindOptionForm.AtLeastChoseOne", "GalleTor.WinClock.RemindOptionForm.WhichDay",
+                "GalleTor.Core.MessageService.AlreadyRunning", "GalleTor.Core.MessageService.About", "GalleTor.Core.MessageService.Shutdown"
+            };
+            Assert.All(keys, key => Assert.False(string.IsNullOrEmpty(own.GetString(key)), key));
+
+            ComponentResourceManager dialog = new ComponentResourceManager(typeof(RemindOptionForm));
+            foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
+            {
+                string item = dialog.GetString("chkListWeek.Items" + ((int)day == 0 ? "" : ((int)day).ToString()), culture);
+                Assert.Equal(own.GetString("GalleTor.Core.RemindOperate." + day), item);
+            }
+        }
+    }
+}

@@ -53,12 +53,23 @@ namespace GalleTor.Tests
             TestUI.WhenOpen<MainForm>(form =>
             {
                 form.ClockOption.Opacity = opacity;
-                form.RemindOperate.RemindDataList.Add(new RemindData { remindTime = "", closeComputer = true });
+                form.RemindOperate.RemindDataList.Add(new RemindData { remindTitle = "Off", remindTime = "", closeComputer = true });
                 TestUI.AnswerMessageBox(accept ? "Yes" : "No");
-                form.RemindOperate.CheckRemindList();
-                stillRunning = !form.IsDisposed;
-                if (stillRunning)
+                if (accept)
                 {
+                    // Answered from the reminder list's Test button, inside that modal dialog.
+                    TestUI.WhenOpen<RemindListForm>(list =>
+                    {
+                        TestUI.Field<ListView>(list, "listViewRemind").Items[0].Selected = true;
+                        TestUI.Click(list, "Test");
+                    });
+                    TestUI.MenuItem(form, "menuItemRemind").PerformClick();
+                }
+                else
+                {
+                    form.RemindOperate.CheckRemindList();
+                    TestUI.Pump(300);
+                    stillRunning = !form.IsDisposed;
                     form.Close();
                 }
             });

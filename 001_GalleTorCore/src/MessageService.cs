@@ -55,8 +55,9 @@ namespace GalleTor.Core
         }
 
         /// <summary>
-        /// Asks whether to shut down. Yes closes the open windows, the clock's last, as Exit closes
-        /// it: its settings are saved, the program ends, and Program then shuts Windows down.
+        /// Asks whether to shut down. Yes closes the open dialogs at once and, once their message
+        /// loops have ended, the other windows, the clock among them, as Exit closes it: its
+        /// settings are saved, the program ends, and Program then shuts Windows down.
         /// </summary>
         public static void ShowShutdownMessage()
         {
@@ -64,10 +65,28 @@ namespace GalleTor.Core
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 PInvokeService.ShouldExitWindows = true;
-                foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                Form[] dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray();
+                foreach (Form dialog in dialogs)
                 {
-                    form.Close();
+                    dialog.Close();
                 }
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    // A window closed inside a dialog's message loop would leave Application.Run
+                    // waiting, so the rest close only once every dialog's loop has ended.
+                    if (dialogs.Any(f => f.Modal))
+                    {
+                        return;
+                    }
+                    timer.Dispose();
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                    {
+                        form.Close();
+                    }
+                };
+                timer.Start();
             }
         }
     }

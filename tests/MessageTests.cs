@@ -26,6 +26,12 @@ namespace GalleTor.Tests
             Assert.Equal(ChineaseDateService.GetLunarCalendar(DateTime.Today), TestUI.AllControls(balloon).OfType<Label>().Single().Text);
             Assert.True(TestUI.PumpUntil(() => balloon.Bottom == Screen.FromControl(balloon).WorkingArea.Bottom));
 
+            Control panel = balloon.Controls[0];
+            MonthCalendar calendar = TestUI.AllControls(balloon).OfType<MonthCalendar>().Single();
+            DateTime picked = new DateTime(2026, 2, 17);
+            TestUI.Call(panel, "MonthCalendarOnDateSelected", calendar, new DateRangeEventArgs(picked, picked));
+            Assert.Equal("    丙午年正月初一", TestUI.Field<ToolTip>(panel, "toolTip").GetToolTip(calendar));
+
             TestUI.Click(balloon, "Exit");
             Assert.True(TestUI.PumpUntil(() => balloon.IsDisposed || !balloon.Visible));
             form.Close();

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,7 +10,6 @@ namespace GalleTor.Core
     /// Keyed settings. Values read back from XML are text until Get converts them to the type asked
     /// for; nested Properties and lists of Properties keep their structure.
     /// </summary>
-    [Serializable]
     public class Properties
     {
         private Dictionary<string, object> properties = new Dictionary<string, object>();
@@ -27,14 +25,7 @@ namespace GalleTor.Core
             {
                 return (T)value;
             }
-            try
-            {
-                return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value.ToString());
-            }
-            catch (Exception)
-            {
-                return defaultValue;
-            }
+            return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value.ToString());
         }
 
         public void Set<T>(string key, T value)

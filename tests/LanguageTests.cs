@@ -48,6 +48,29 @@ namespace GalleTor.Tests
             }
         }
 
+        [Fact]
+        public void ChineseWeeklyAndMonthlyRemindersOpenForEditing()
+        {
+            RemindOperate reminders = new RemindOperate();
+            reminders.RemindDataList.Add(new RemindData { remindMode = "每周", remindTime = "09:30 星期一", showMessage = true });
+            reminders.RemindDataList.Add(new RemindData { remindMode = "每月", remindTime = "15 08:00", showMessage = true });
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CHS");
+            try
+            {
+                using (RemindOptionForm weekly = new RemindOptionForm(reminders, 0))
+                using (RemindOptionForm monthly = new RemindOptionForm(reminders, 1))
+                {
+                    Assert.Equal("星期一", TestUI.Field<CheckedListBox>(weekly, "chkListWeek").CheckedItems.Cast<string>().Single());
+                    Assert.Equal("09:30", TestUI.Field<DateTimePicker>(weekly, "dtpTime").Value.ToString("HH:mm"));
+                    Assert.Equal(15, TestUI.Field<DateTimePicker>(monthly, "dtpDate").Value.Day);
+                }
+            }
+            finally
+            {
+                TestUI.English();
+            }
+        }
+
         [Theory]
         [InlineData("en-US")]
         [InlineData("zh-CHS")]

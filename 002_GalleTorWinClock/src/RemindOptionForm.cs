@@ -520,7 +520,7 @@ namespace GalleTor.WinClock
 				
 				// These branches parse the time string written by GetDateInfo. The weekday form is
 				// "time day", and the other forms put the time last.
-				if(rmd.remindMode == "Every Week") {
+				if(cbMode.SelectedIndex == 4) {
 					string[] strDataSeg = rmd.remindTime.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 					if(strDataSeg.Length == 2) {
 						string strDay = strDataSeg[1];
@@ -530,7 +530,7 @@ namespace GalleTor.WinClock
 						string strWeek = strDataSeg[0];
 						dtpTime.Value = DateTime.Parse(strWeek);
 					}
-				} else if(rmd.remindMode == "Every Month") {
+				} else if(cbMode.SelectedIndex == 2) {
 					string[] strDataSeg = rmd.remindTime.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 					if(strDataSeg.Length == 2) {
 						string strDay = strDataSeg[0];

@@ -56,7 +56,7 @@ namespace GalleTor.Tests
             PInvokeService.ShouldExitWindows = false;
             byte opacity = (byte)(accept ? 77 : 78);
             bool stillRunning = false;
-            TestUI.WhenOpen<MainForm>(form =>
+            TestUI.RunProgram(form =>
             {
                 form.ClockOption.Opacity = opacity;
                 form.RemindOperate.RemindDataList.Add(new RemindData { remindTitle = "Off", remindTime = "", closeComputer = true });
@@ -79,7 +79,6 @@ namespace GalleTor.Tests
                     form.Close();
                 }
             });
-            Assembly.Load("WinClock").EntryPoint.Invoke(null, null);
 
             Assert.Equal(accept, PInvokeService.ShouldExitWindows);
             Assert.Equal(!accept, stillRunning);

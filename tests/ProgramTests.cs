@@ -12,37 +12,11 @@ namespace GalleTor.Tests
 {
     public class ProgramTests
     {
-        /// <summary>
-        /// Runs Program.Main; whileRunning gets its clock window. Program swallows exceptions, so
-        /// a failed assertion is carried out and thrown here.
-        /// </summary>
-        static void RunProgram(Action<MainForm> whileRunning)
-        {
-            Exception failure = null;
-            TestUI.WhenOpen<MainForm>(form =>
-            {
-                try
-                {
-                    whileRunning(form);
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                    form.Close();
-                }
-            });
-            Assembly.Load("WinClock").EntryPoint.Invoke(null, null);
-            if (failure != null)
-            {
-                throw failure;
-            }
-        }
-
         [Fact]
         public void SettingsSurviveCloseAndNewStart()
         {
             TestUI.FreshSettings();
-            RunProgram(form =>
+            TestUI.RunProgram(form =>
             {
                 Assert.Equal(new Size(128, 128), form.ClientSize);
                 Assert.Equal(new Point(100, 100), form.Location);
@@ -57,7 +31,7 @@ namespace GalleTor.Tests
             });
             Assert.True(File.Exists(TestUI.SettingsFile));
 
-            RunProgram(form =>
+            TestUI.RunProgram(form =>
             {
                 Assert.Equal(new Point(300, 200), form.Location);
                 Assert.True(form.TopMost);

@@ -38,6 +38,32 @@ namespace GalleTor.Tests
             return form;
         }
 
+        /// <summary>
+        /// Runs Program.Main; whileRunning gets its clock window. Program swallows exceptions, so
+        /// a failed assertion is carried out and thrown here.
+        /// </summary>
+        public static void RunProgram(Action<MainForm> whileRunning)
+        {
+            Exception failure = null;
+            WhenOpen<MainForm>(form =>
+            {
+                try
+                {
+                    whileRunning(form);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                    form.Close();
+                }
+            });
+            Assembly.Load("WinClock").EntryPoint.Invoke(null, null);
+            if (failure != null)
+            {
+                throw failure;
+            }
+        }
+
         public static void Pump(int milliseconds = 50)
         {
             Stopwatch watch = Stopwatch.StartNew();

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GalleTor.Core;
 using GalleTor.WinClock;

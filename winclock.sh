@@ -15,6 +15,8 @@ case "${1:-start}" in
     ;;
   start)
     dotnet build 003_GalleTorHost/WinClock.csproj -c Release
+    # Linux fonts in place of the Windows fonts the forms name (stubs/fonts).
+    export FONTCONFIG_FILE="$PWD/stubs/fonts/fonts.conf"
     exec mono 003_GalleTorHost/bin/Release/net48/WinClock.exe
     ;;
   *)

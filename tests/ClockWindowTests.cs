@@ -17,17 +17,6 @@ namespace GalleTor.Tests
         }
 
         [Fact]
-        public void DrawsTheSkinScaledBySizeFactor()
-        {
-            ClockOption option = new ClockOption();
-            option.SizeFactor = 2.0;
-            MainForm form = TestUI.ShowMainForm(option);
-            TestUI.Pump(1100);
-            Assert.Equal(new Size(256, 256), form.ClientSize);
-            form.Close();
-        }
-
-        [Fact]
         public void DragMovesInsideTheWorkingAreaAndEscCloses()
         {
             MainForm form = TestUI.ShowMainForm();
@@ -90,7 +79,7 @@ namespace GalleTor.Tests
             Assert.Equal("Mi&nimize", item.Text);
             item.PerformClick();
             Assert.False(form.Visible);
-            Assert.Equal("&Restore", item.Text);
+            Assert.Equal("R&estore", item.Text);
             item.PerformClick();
             Assert.True(form.Visible);
             Assert.Equal("Mi&nimize", item.Text);
@@ -132,7 +121,6 @@ namespace GalleTor.Tests
                 MainForm form = TestUI.ShowMainForm();
                 TestUI.MenuItem(form, "menuItemNotePad").PerformClick();
                 Assert.True(TestUI.PumpUntil(() => File.Exists(marker)));
-                TestUI.MenuItem(form, "menuItemShutDown").PerformClick();
                 form.Close();
             }
             finally

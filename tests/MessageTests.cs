@@ -90,7 +90,8 @@ namespace GalleTor.Tests
         [InlineData(2023, 3, 22, "癸卯年闰二月初一")]
         [InlineData(2023, 4, 20, "癸卯年三月初一")]
         [InlineData(2024, 2, 9, "癸卯年腊月三十")]
-        [InlineData(2026, 2, 16, "乙巳年腊月廿九")]
+        [InlineData(2026, 2, 26, "丙午年正月初十")]
+        [InlineData(2026, 3, 8, "丙午年正月二十")]
         public void LunarDates(int year, int month, int day, string lunar)
         {
             Assert.Equal(lunar, ChineaseDateService.GetLunarCalendar(new DateTime(year, month, day)));

@@ -40,13 +40,15 @@ namespace GalleTor.Tests
 
         /// <summary>
         /// Runs Program.Main; whileRunning gets its clock window. Program swallows exceptions, so
-        /// a failed assertion is carried out and thrown here.
+        /// a failed assertion, or a clock that never opened, is carried out and thrown here.
         /// </summary>
         public static void RunProgram(Action<MainForm> whileRunning)
         {
             Exception failure = null;
-            WhenOpen<MainForm>(form =>
+            bool opened = false;
+            System.Windows.Forms.Timer waiting = WhenOpen<MainForm>(form =>
             {
+                opened = true;
                 try
                 {
                     whileRunning(form);
@@ -58,10 +60,12 @@ namespace GalleTor.Tests
                 }
             });
             Assembly.Load("WinClock").EntryPoint.Invoke(null, null);
+            waiting.Dispose();
             if (failure != null)
             {
                 throw failure;
             }
+            Assert.True(opened, "Program.Main ended without opening the clock");
         }
 
         public static void Pump(int milliseconds = 50)
@@ -92,7 +96,7 @@ namespace GalleTor.Tests
         /// <summary>
         /// Runs action from the message loop (a modal one too) once an open form matches.
         /// </summary>
-        public static void WhenOpen(Func<Form, bool> match, Action<Form> action)
+        public static System.Windows.Forms.Timer WhenOpen(Func<Form, bool> match, Action<Form> action)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 50;
@@ -107,11 +111,12 @@ namespace GalleTor.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
-        public static void WhenOpen<T>(Action<T> action) where T : Form
+        public static System.Windows.Forms.Timer WhenOpen<T>(Action<T> action) where T : Form
         {
-            WhenOpen(f => f is T, f => action((T)f));
+            return WhenOpen(f => f is T, f => action((T)f));
         }
 
         /// <summary>Answers the next message box with the button of that text; returns its text.</summary>

@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace GalleTor.Core
@@ -10,6 +10,11 @@ namespace GalleTor.Core
     /// </summary>
     public static class MessageService
     {
+        // The dialogs that an accepted shutdown prompt closed, and the timer that waits for their
+        // message loops to end.
+        private static List<Form> closedDialogs;
+        private static Timer shutdownTimer;
+
         private static string Title
         {
             get { return ResourceService.GetString("Global.MessageBoxTitle"); }
@@ -65,28 +70,46 @@ namespace GalleTor.Core
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 PInvokeService.ShouldExitWindows = true;
-                Form[] dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray();
-                foreach (Form dialog in dialogs)
+                closedDialogs = new List<Form>();
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Modal)
+                    {
+                        closedDialogs.Add(form);
+                    }
+                }
+                foreach (Form dialog in closedDialogs)
                 {
                     dialog.Close();
                 }
-                Timer timer = new Timer();
-                timer.Interval = 100;
-                timer.Tick += delegate
+                shutdownTimer = new Timer();
+                shutdownTimer.Interval = 100;
+                shutdownTimer.Tick += new EventHandler(ShutdownTimerOnTick);
+                shutdownTimer.Start();
+            }
+        }
+
+        private static void ShutdownTimerOnTick(object sender, EventArgs e)
+        {
+            // A window closed inside a dialog's message loop would leave Application.Run waiting,
+            // so the rest close only once every dialog's loop has ended.
+            foreach (Form dialog in closedDialogs)
+            {
+                if (dialog.Modal)
                 {
-                    // A window closed inside a dialog's message loop would leave Application.Run
-                    // waiting, so the rest close only once every dialog's loop has ended.
-                    if (dialogs.Any(f => f.Modal))
-                    {
-                        return;
-                    }
-                    timer.Dispose();
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToArray())
-                    {
-                        form.Close();
-                    }
-                };
-                timer.Start();
+                    return;
+                }
+            }
+            shutdownTimer.Dispose();
+            List<Form> forms = new List<Form>();
+            foreach (Form form in Application.OpenForms)
+            {
+                forms.Add(form);
+            }
+            forms.Reverse();
+            foreach (Form form in forms)
+            {
+                form.Close();
             }
         }
     }

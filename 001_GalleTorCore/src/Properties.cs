@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using System.Xml;
 
 namespace GalleTor.Core
@@ -68,8 +67,13 @@ namespace GalleTor.Core
 
         internal void ReadXml(XmlElement element)
         {
-            foreach (XmlElement child in element.ChildNodes.OfType<XmlElement>())
+            foreach (XmlNode node in element.ChildNodes)
             {
+                XmlElement child = node as XmlElement;
+                if (child == null)
+                {
+                    continue;
+                }
                 string key = child.GetAttribute("key");
                 if (child.Name == "Property")
                 {
@@ -84,11 +88,14 @@ namespace GalleTor.Core
                 else if (child.Name == "List")
                 {
                     ArrayList list = new ArrayList();
-                    foreach (XmlElement item in child.ChildNodes.OfType<XmlElement>())
+                    foreach (XmlNode item in child.ChildNodes)
                     {
-                        Properties nested = new Properties();
-                        nested.ReadXml(item);
-                        list.Add(nested);
+                        if (item is XmlElement)
+                        {
+                            Properties nested = new Properties();
+                            nested.ReadXml((XmlElement)item);
+                            list.Add(nested);
+                        }
                     }
                     properties[key] = list;
                 }

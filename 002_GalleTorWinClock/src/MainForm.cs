@@ -73,7 +73,7 @@ namespace GalleTor.WinClock
 				
 				// mediator is only created in OnLoad and currentBitmap only in RefreshSkin, so
 				// either can still be null if the form never loaded.
-				foreach (IDisposable obj in new IDisposable[]{mediator, currentBitmap, windowShapeMaker, components}) {
+				foreach (IDisposable obj in new IDisposable[]{mediator, currentBitmap, windowShapeMaker, notifyIcon, components}) {
 					if (obj != null)
 						obj.Dispose();
 				}

@@ -49,24 +49,34 @@ namespace GalleTor.Tests
         }
 
         [Fact]
-        public void ChineseWeeklyAndMonthlyRemindersOpenForEditing()
+        public void RemindersOpenForEditingInEitherLanguageAndADayFirstCulture()
         {
             RemindOperate reminders = new RemindOperate();
             reminders.RemindDataList.Add(new RemindData { remindMode = "每周", remindTime = "09:30 星期一", showMessage = true });
             reminders.RemindDataList.Add(new RemindData { remindMode = "每月", remindTime = "15 08:00", showMessage = true });
+            reminders.RemindDataList.Add(new RemindData { remindMode = "Every Week", remindTime = "09:30 Monday", showMessage = true });
+            reminders.RemindDataList.Add(new RemindData { remindMode = "每年", remindTime = "12-25 08:00", showMessage = true });
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CHS");
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
             try
             {
                 using (RemindOptionForm weekly = new RemindOptionForm(reminders, 0))
                 using (RemindOptionForm monthly = new RemindOptionForm(reminders, 1))
+                using (RemindOptionForm english = new RemindOptionForm(reminders, 2))
+                using (RemindOptionForm yearly = new RemindOptionForm(reminders, 3))
                 {
                     Assert.Equal("星期一", TestUI.Field<CheckedListBox>(weekly, "chkListWeek").CheckedItems.Cast<string>().Single());
                     Assert.Equal("09:30", TestUI.Field<DateTimePicker>(weekly, "dtpTime").Value.ToString("HH:mm"));
                     Assert.Equal(15, TestUI.Field<DateTimePicker>(monthly, "dtpDate").Value.Day);
+                    Assert.Equal("每周", TestUI.Field<ComboBox>(english, "cbMode").SelectedItem);
+                    Assert.Equal("星期一", TestUI.Field<CheckedListBox>(english, "chkListWeek").CheckedItems.Cast<string>().Single());
+                    Assert.Equal("12-25", TestUI.Field<DateTimePicker>(yearly, "dtpDate").Value.ToString("MM-dd"));
                 }
             }
             finally
             {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
                 TestUI.English();
             }
         }

@@ -23,6 +23,7 @@ namespace GalleTor.Tests
         {
             MainForm form = TestUI.ShowMainForm();
             string[] refused = null;
+            string[] noDay = null;
             TestUI.WhenOpen<RemindListForm>(list =>
             {
                 WhenReminderOpen(dialog =>
@@ -36,6 +37,13 @@ namespace GalleTor.Tests
                     TestUI.Click(dialog, "OK");
                     Assert.True(dialog.Visible);
                     TestUI.Field<CheckBox>(dialog, "chkBoxShowMsg").Checked = true;
+                    // No day ticked while the Action tab hides the weekday list.
+                    TestUI.Field<CheckedListBox>(dialog, "chkListWeek").SetItemChecked(1, false);
+                    TestUI.Field<TabControl>(dialog, "tcRemind").SelectedIndex = 1;
+                    noDay = TestUI.AnswerMessageBox("OK");
+                    TestUI.Click(dialog, "OK");
+                    Assert.True(dialog.Visible);
+                    TestUI.Field<CheckedListBox>(dialog, "chkListWeek").SetItemChecked(1, true);
                 });
                 TestUI.Click(list, "Add...");
                 WhenReminderOpen(dialog =>
@@ -51,6 +59,7 @@ namespace GalleTor.Tests
             TestUI.MenuItem(form, "menuItemRemind").PerformClick();
 
             Assert.StartsWith("Choose at least one action", refused[0]);
+            Assert.Equal(ResourceService.GetString("GalleTor.WinClock.RemindOptionForm.WhichDay"), noDay[0]);
             RemindData[] saved = form.RemindOperate.RemindDataList.ToArray();
             Assert.Equal(new[] { "09:30 Monday", "15 08:00" }, saved.Select(d => d.remindTime));
             Assert.Equal(new[] { "Every Week", "Every Month" }, saved.Select(d => d.remindMode));

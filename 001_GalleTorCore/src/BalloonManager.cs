@@ -33,13 +33,13 @@ namespace GalleTor.Core
             public BalloonData(Screen currentScreen, Balloon owner)
             {
                 // data to set when the balloon is first shown
-                currentLeft = maxLeft = currentScreen.WorkingArea.Width;
+                currentLeft = maxLeft = currentScreen.WorkingArea.Right;
                 // The end positions put the balloon flush against the right and bottom of the
-                // working area. For example, a width of 1920 and a balloon 314 wide gives minLeft
-                // 1606.
-                minLeft = currentScreen.WorkingArea.Width - owner.Width;
-                currentTop = maxTop = currentScreen.WorkingArea.Height;
-                minTop = currentScreen.WorkingArea.Height - owner.Height;
+                // working area. For example, a right edge at 1920 and a balloon 314 wide gives
+                // minLeft 1606.
+                minLeft = currentScreen.WorkingArea.Right - owner.Width;
+                currentTop = maxTop = currentScreen.WorkingArea.Bottom;
+                minTop = currentScreen.WorkingArea.Bottom - owner.Height;
 
                 // Each step is a fifth of the size, using integer division. For 314 the step is
                 // 62, and five steps make only 310, so the sixth tick is clamped to the end.

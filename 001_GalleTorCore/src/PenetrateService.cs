@@ -24,9 +24,9 @@ namespace GalleTor.Core
         }
 
         public static void MouseNotPenetrate(Form mainForm, byte alpha) {
-            // Replaces the whole extended style with WS_EX_LAYERED alone, which drops the
-            // transparent bit along with every other bit.
-            PInvokeService.SetWindowLong(mainForm.Handle, GWL_EXSTYLE,WS_EX_LAYERED);
+            // Clears the transparent bit and keeps the window layered; the other style bits stay.
+            uint exStyle = PInvokeService.GetWindowLong(mainForm.Handle, GWL_EXSTYLE);
+            PInvokeService.SetWindowLong(mainForm.Handle, GWL_EXSTYLE, (exStyle & ~WS_EX_TRANSPARENT) | WS_EX_LAYERED);
         }
     }
 }

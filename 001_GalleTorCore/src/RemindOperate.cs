@@ -149,6 +149,7 @@ namespace GalleTor.Core
                 p.StartInfo.FileName = rd.programPath;
                 p.StartInfo.Arguments = string.Empty;
                 p.Start();
+                p.Dispose();
             }
         }
         

@@ -17,8 +17,15 @@ namespace GalleTor.Core
             foreach (var item in processArray) {
                 if (item.Id != currentProcessId) {
                     // Reading MainModule of a process the current user cannot access throws
-                    // Win32Exception. Paths are compared ignoring case.
-                    if (string.Equals(assemblyLocation,item.MainModule.FileName,System.StringComparison.CurrentCultureIgnoreCase)) {
+                    // Win32Exception; such a process is another user's, not this user's instance.
+                    // Paths are compared ignoring case.
+                    string fileName;
+                    try {
+                        fileName = item.MainModule.FileName;
+                    } catch (System.ComponentModel.Win32Exception) {
+                        continue;
+                    }
+                    if (string.Equals(assemblyLocation,fileName,System.StringComparison.CurrentCultureIgnoreCase)) {
                         var processMainWindowHandle = item.MainWindowHandle;
                         
                         // The handle is zero when the other process has no main window.

@@ -130,6 +130,7 @@ namespace GalleTor.Core
                 Rectangle ampmMaxPoint = new Rectangle(0, height * 4, width, height);
                 g.DrawString(ampmStr, mainForm.Font, Brushes.Black, ampmMaxPoint, stringFormat);
             }
+            stringFormat.Dispose();
 
             // Hand lengths are recomputed from SizeFactor on every draw, replacing the width-based
             // lengths set in the constructor.

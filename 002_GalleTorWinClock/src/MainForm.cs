@@ -729,7 +729,7 @@ namespace GalleTor.WinClock
 		
 		void EnableDoubleBuffering()
 		{
-			this.SetStyle(0, true);
+			this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
 			this.UpdateStyles();
 		}
 

@@ -56,7 +56,8 @@ namespace GalleTor.WinClock
 		#region Dispose
 		protected virtual void Dispose( bool disposing )
 		{
-			if(disposing)
+			// A second Dispose finds the list already dropped and does nothing.
+			if(disposing && elementList != null)
 			{
 				try{
 					// free managed resources here

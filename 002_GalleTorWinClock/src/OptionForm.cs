@@ -396,6 +396,7 @@ namespace GalleTor.WinClock
 			//读取注册表
 			RegistryKey reg = Registry.CurrentUser.OpenSubKey(StartupRegKeyPath,false);
 			object value = reg.GetValue( StartupValueName );
+			reg.Close();
 			if(value != null)
 			{
 				string executablePath = value.ToString();
@@ -488,11 +489,13 @@ namespace GalleTor.WinClock
 						reg.SetValue(StartupValueName,
 						             System.Reflection.Assembly.GetEntryAssembly().Location,
 						             RegistryValueKind.String);
+						reg.Close();
 					}
 			}else{
 				if(isAutoStart){
 					RegistryKey reg = Registry.CurrentUser.OpenSubKey(StartupRegKeyPath,true);
 					reg.DeleteValue(StartupValueName,false);
+					reg.Close();
 				}
 		}
 		}

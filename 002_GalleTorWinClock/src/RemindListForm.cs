@@ -57,6 +57,7 @@ namespace GalleTor.WinClock
 			if(remindOptionForm.ShowDialog() == DialogResult.OK) {
 				UpdateListView();
 			}
+			remindOptionForm.Dispose();
 		}
 		
 		void BtnEditOnClick(object sender, EventArgs e)
@@ -72,6 +73,7 @@ namespace GalleTor.WinClock
 					RemindData data = remindOperate.RemindDataList[selectedIndex];
 					UpdateListView();
 				}
+				remindOptionForm.Dispose();
 			}
 		}
 		

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -418,14 +419,14 @@ namespace GalleTor.WinClock
 				chkBoxPlaySound.Checked = false;
 			}
 			
-			tbText.Enabled = !chkBoxCloseComputer.Checked;
+			tbText.Enabled = chkBoxShowMsg.Checked;
 			chkBoxShowMsg.Enabled = !chkBoxCloseComputer.Checked;
 			chkBoxExecutePgm.Enabled = !chkBoxCloseComputer.Checked;
 			chkBoxPlaySound.Enabled = !chkBoxCloseComputer.Checked;
-			tbSoundPath.Enabled = !chkBoxCloseComputer.Checked;
-			tbProgramPath.Enabled = !chkBoxCloseComputer.Checked;
-			btnSelectSoundPath.Enabled = !chkBoxCloseComputer.Checked;
-			btnSelectPrgPath.Enabled = !chkBoxCloseComputer.Checked;
+			tbSoundPath.Enabled = chkBoxPlaySound.Checked;
+			tbProgramPath.Enabled = chkBoxExecutePgm.Checked;
+			btnSelectSoundPath.Enabled = chkBoxPlaySound.Checked;
+			btnSelectPrgPath.Enabled = chkBoxExecutePgm.Checked;
 		}
 		
 		void BtnSelectSoundPathOnClick(object sender, EventArgs e)
@@ -509,7 +510,7 @@ namespace GalleTor.WinClock
 			} else { // index >= 0
 				RemindData rmd = remindOperate.RemindDataList[indexOfData];
 				tbTitle.Text = rmd.remindTitle;
-				cbMode.SelectedItem = rmd.remindMode;
+				cbMode.SelectedIndex = IndexInAnyLanguage("cbMode.Items", cbMode.Items.Count, rmd.remindMode);
 				chkBoxShowMsg.Checked = rmd.showMessage;
 				chkBoxExecutePgm.Checked = rmd.executeprogram;
 				chkBoxPlaySound.Checked = rmd.playSound;
@@ -524,7 +525,7 @@ namespace GalleTor.WinClock
 					string[] strDataSeg = rmd.remindTime.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 					if(strDataSeg.Length == 2) {
 						string strDay = strDataSeg[1];
-						int index = chkListWeek.Items.IndexOf(strDay);
+						int index = IndexInAnyLanguage("chkListWeek.Items", chkListWeek.Items.Count, strDay);
 						chkListWeek.SetItemCheckState(index, CheckState.Checked);
 						
 						string strWeek = strDataSeg[0];
@@ -534,10 +535,13 @@ namespace GalleTor.WinClock
 					string[] strDataSeg = rmd.remindTime.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 					if(strDataSeg.Length == 2) {
 						string strDay = strDataSeg[0];
-						// The monthly form stores only the day, so the month from the current
-						// picker value is added before parsing.
-						string strDate = string.Format("{0}-{1}", dtpDate.Value.Month, strDay);
-						dtpDate.Value = DateTime.Parse(strDate);
+						// The monthly form stores only the day. It is shown in the picker's month,
+						// or in the next month that has that day.
+						DateTime month = dtpDate.Value;
+						while(DateTime.DaysInMonth(month.Year, month.Month) < int.Parse(strDay)) {
+							month = month.AddMonths(1);
+						}
+						dtpDate.Value = new DateTime(month.Year, month.Month, int.Parse(strDay));
 						
 						string strTime = strDataSeg[1];
 						dtpTime.Value = DateTime.Parse(strTime);
@@ -551,12 +555,29 @@ namespace GalleTor.WinClock
 						// time.
 						if(strDataSeg.Length == 2) {
 							string strDate = strDataSeg[0];
-							dtpDate.Value = DateTime.Parse(strDate);
+							dtpDate.Value = DateTime.ParseExact(strDate, new string[]{RemindOperate.YearMonthDayFmt, RemindOperate.MonthDayFmt},
+							                                    CultureInfo.InvariantCulture, DateTimeStyles.None);
 						}
 					}
 				}
 			}
 		}//end InitForm()
+		
+		/// <summary>
+		/// The place of a mode or day name, saved under either language of the language menu, in
+		/// the list that the resource key fills; -1 when it is in neither.
+		/// </summary>
+		int IndexInAnyLanguage(string key, int count, string text) {
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(RemindOptionForm));
+			foreach (string language in new string[]{"en-US", "zh-CHS"}) {
+				for (int i = 0; i < count; i++) {
+					if(text == resources.GetString(i == 0 ? key : key + i, new CultureInfo(language))) {
+						return i;
+					}
+				}
+			}
+			return -1;
+		}
 		
 		bool CheckRemindEvent() {
 			if(!chkBoxShowMsg.Checked && !chkBoxExecutePgm.Checked && !chkBoxPlaySound.Checked && !chkBoxCloseComputer.Checked) {
@@ -565,8 +586,8 @@ namespace GalleTor.WinClock
 				return false;
 			}
 			
-			// The visibility check stands for weekday mode, since only that mode shows the list.
-			if(chkListWeek.Visible && chkListWeek.CheckedIndices.Count == 0) {
+			// Only weekday mode reads the weekday list, whichever tab is showing.
+			if(cbMode.SelectedIndex == 4 && chkListWeek.CheckedIndices.Count == 0) {
 				MessageBox.Show(ResourceService.GetString("GalleTor.WinClock.RemindOptionForm.WhichDay"), ResourceService.GetString("Global.MessageBoxTitle"),
 				             MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return false;

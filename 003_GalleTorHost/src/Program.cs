@@ -54,8 +54,9 @@ namespace GalleTor.Host
 
                    	Application.Run(mainForm);
 				}
-				catch
+				catch (Exception ex)
 				{
+					MessageBox.Show(ex.Message, ResourceService.GetString("Global.MessageBoxTitle"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				finally
 				{

@@ -366,8 +366,9 @@ namespace GalleTor.WinClock
 			if(CheckRemindEvent()) {
 				RemindData data = new RemindData();
 				data.remindTitle = tbTitle.Text;
-				// The mode is stored as the displayed item text, and InitForm matches it back by
-				// that same text, so the stored mode follows the localized resource strings.
+				// The mode is stored as the displayed item text, and InitForm finds it again by its
+				// place in either language's list, so the stored mode follows the localized
+				// resource strings.
 				data.remindMode = cbMode.SelectedItem.ToString();
 				data.remindTime = GetDateInfo();
 				data.showMessage = chkBoxShowMsg.Checked;

@@ -14,10 +14,10 @@ case "${1:-start}" in
       tests/bin/Release/net48/WinClock.Tests.dll -parallel none -appdomains denied "${@:2}"
     ;;
   start)
-    dotnet build 003_GalleTorHost/WinClock.csproj -c Release
+    dotnet build GalleTor.Host/WinClock.csproj -c Release
     # Linux fonts in place of the Windows fonts the forms name (stubs/fonts).
     export FONTCONFIG_FILE="$PWD/stubs/fonts/fonts.conf"
-    exec mono 003_GalleTorHost/bin/Release/net48/WinClock.exe
+    exec mono GalleTor.Host/bin/Release/net48/WinClock.exe
     ;;
   *)
     echo "usage: $0 test|start" >&2

@@ -7,7 +7,7 @@
  * libgdiplus image, and UpdateLayeredWindow draws it onto the window (Mono's Form.Handle is its X
  * window) with libgdiplus. Window longs are kept per window. The mouse hook never calls back.
  *
- * Built by 001_GalleTorCore/GalleTor.Core.csproj: gcc -shared -fPIC -o libwin32stub.so win32.c -ldl
+ * Built by GalleTor.Core/GalleTor.Core.csproj: gcc -shared -fPIC -o libwin32stub.so win32.c -ldl
  */
 #include <dlfcn.h>
 #include <stdio.h>

@@ -47,31 +47,31 @@ namespace GalleTor.Core
 
                 //Second hand
 
-                PointF centerPointF;
+                PointF handEndPointF;
                 // Zero points to 12 o'clock, and each second adds pi/30 rad (6 degrees). x uses
                 // sine and y subtracts cosine because screen y grows downward.
                 angle = (float)((double)DateTime.Now.Second * Math.PI / 30);
-                centerPointF = new PointF(CentrePointF.X + (float)(handLength[0] * Math.Sin(angle)),
+                handEndPointF = new PointF(CentrePointF.X + (float)(handLength[0] * Math.Sin(angle)),
                                               CentrePointF.Y - (float)(handLength[0] * Math.Cos(angle)));
 
-                graphics.DrawLine(pen, CentrePointF, centerPointF);
+                graphics.DrawLine(pen, CentrePointF, handEndPointF);
 
 
                 // Miniute hand
                 angle = (float)((double)DateTime.Now.Minute * Math.PI / 30);
-                centerPointF = new PointF(CentrePointF.X + (float)(handLength[1] * Math.Sin(angle)),
+                handEndPointF = new PointF(CentrePointF.X + (float)(handLength[1] * Math.Sin(angle)),
                                               CentrePointF.Y - (float)(handLength[1] * Math.Cos(angle)));
                 pen.Color = Color.Blue;
                 pen.Width = 1.2F;
-                graphics.DrawLine(pen, CentrePointF, centerPointF);
+                graphics.DrawLine(pen, CentrePointF, handEndPointF);
 
                 //Hour hand
                 angle = (float)((((double)DateTime.Now.Hour + ((double)DateTime.Now.Minute) / 60F) * Math.PI / 6));
-                centerPointF = new PointF(CentrePointF.X + (float)(handLength[2] * Math.Sin(angle)),
+                handEndPointF = new PointF(CentrePointF.X + (float)(handLength[2] * Math.Sin(angle)),
                                               CentrePointF.Y - (float)(handLength[2] * Math.Cos(angle)));
 
                 pen.Width = 2F;
-                graphics.DrawLine(pen, CentrePointF, centerPointF);
+                graphics.DrawLine(pen, CentrePointF, handEndPointF);
 
                 graphics.SmoothingMode = originalSmoothingMode;
             }

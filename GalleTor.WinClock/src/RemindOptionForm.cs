@@ -529,8 +529,8 @@ namespace GalleTor.WinClock
 						int index = IndexInAnyLanguage("chkListWeek.Items", chkListWeek.Items.Count, strDay);
 						chkListWeek.SetItemCheckState(index, CheckState.Checked);
 						
-						string strWeek = strDataSeg[0];
-						dtpTime.Value = DateTime.Parse(strWeek);
+						string strTime = strDataSeg[0];
+						dtpTime.Value = DateTime.Parse(strTime);
 					}
 				} else if(cbMode.SelectedIndex == 2) {
 					string[] strDataSeg = rmd.remindTime.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);

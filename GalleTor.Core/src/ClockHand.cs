@@ -21,7 +21,7 @@ namespace GalleTor.Core
         public ClockHand(Size clientSize)
         {
             // According to the window size modified handLength arry 
-            double k = (double)clientSize.Width / (double)Size;
+            double k = (double)clientSize.Width / Size;
 
             handLength = new float[] {  (int)(SECONDLENTH * k), 
                                         (int)(MIMUTELENTH * k), 
@@ -50,7 +50,7 @@ namespace GalleTor.Core
                 PointF handEndPointF;
                 // Zero points to 12 o'clock, and each second adds pi/30 rad (6 degrees). x uses
                 // sine and y subtracts cosine because screen y grows downward.
-                angle = (float)((double)DateTime.Now.Second * Math.PI / 30);
+                angle = (float)(DateTime.Now.Second * Math.PI / 30);
                 handEndPointF = new PointF(CentrePointF.X + (float)(handLength[0] * Math.Sin(angle)),
                                               CentrePointF.Y - (float)(handLength[0] * Math.Cos(angle)));
 
@@ -58,7 +58,7 @@ namespace GalleTor.Core
 
 
                 // Miniute hand
-                angle = (float)((double)DateTime.Now.Minute * Math.PI / 30);
+                angle = (float)(DateTime.Now.Minute * Math.PI / 30);
                 handEndPointF = new PointF(CentrePointF.X + (float)(handLength[1] * Math.Sin(angle)),
                                               CentrePointF.Y - (float)(handLength[1] * Math.Cos(angle)));
                 pen.Color = Color.Blue;
@@ -66,7 +66,7 @@ namespace GalleTor.Core
                 graphics.DrawLine(pen, CentrePointF, handEndPointF);
 
                 //Hour hand
-                angle = (float)((((double)DateTime.Now.Hour + ((double)DateTime.Now.Minute) / 60F) * Math.PI / 6));
+                angle = (float)((DateTime.Now.Hour + (double)DateTime.Now.Minute / 60F) * Math.PI / 6);
                 handEndPointF = new PointF(CentrePointF.X + (float)(handLength[2] * Math.Sin(angle)),
                                               CentrePointF.Y - (float)(handLength[2] * Math.Cos(angle)));
 

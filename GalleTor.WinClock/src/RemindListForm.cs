@@ -70,7 +70,6 @@ namespace GalleTor.WinClock
 				if(remindOptionForm.ShowDialog() == DialogResult.OK) {
 					// The list is rebuilt from RemindDataList after an edit, because the dialog
 					// replaces the entry itself.
-					RemindData data = remindOperate.RemindDataList[selectedIndex];
 					UpdateListView();
 				}
 				remindOptionForm.Dispose();
